@@ -1,0 +1,21 @@
+using CORE.Domain.Entities;
+using System.Data.Entity.Migrations;
+
+namespace CORE.Infrastructure.Sends
+{
+    public class ConfigurationSystemMigrations
+    {
+        public static void AddOrUpdate(DBCore context)
+        {
+            context.CONFIGURATION_SYSTEM.AddOrUpdate(new ConfigurationSystem[]
+            {
+                new ConfigurationSystem
+                {
+                    IdConfigurationSystem = 1,
+                    ColorSystem = "26292e",
+                    Name = "CoreSystem"
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using CORE.Domain.Entities;
+using System;
+using System.Data.Entity.Migrations;
+
+namespace CORE.Infrastructure.Sends
+{
+    public class ProfileMigrations
+    {
+        public static void AddOrUpdate(DBCore context)
+        {
+            context.PROFILE.AddOrUpdate(new Profile[]
+            {
+                new Profile
+                {
+                    IdProfile = 1,
+                    Name = "Administrador",
+                    CreateDate = DateTime.Now,
+                    CreateUser = 1,
+                    DateModified = DateTime.Now,
+                    UserModified = 1,
+                    FlActive = true
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using CORE.Domain.Entities;
+using System;
+using System.Data.Entity.Migrations;
+
+namespace CORE.Infrastructure.Sends
+{
+    public class UserMigrations
+    {
+        public static void AddOrUpdate(DBCore context)
+        {
+            context.USER.AddOrUpdate(new User[]
+            {
+                new User
+                {
+                    IdUser = 1,
+                    Name = "Administrator",
+                    Login="Admin",
+                    Password="Admin",
+                    Email="administrator@administrator.com",
+                    Document="00000000000",
+                    IdProfile=1,
+                    CreateDate = DateTime.Now,
+                    CreateUser = 1,
+                    FlActive = true,
+                    Birthday=DateTime.Now
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using System.Linq;
+using CORE.Domain.Entities;
+using CORE.Domain.Interfaces.Repositories;
+using System.Data.Entity;
+
+namespace CORE.Infrastructure.Repositories
+{
+    public class ProfileXFormRepository : IProfileXFormRepository
+    {
+        DBCore _context = new DBCore();
+
+        public ProfileXFormRepository(DBCore context)
+        {
+        }
+        public ProfileXForm GetProfileFormById(int idProfileForm)
+        {
+            return _context.PROFILE_X_FORM.FirstOrDefault(x => x.IdProfileXForm == idProfileForm);
+        }
+
+        public List<ProfileXForm> GetProfileForm()
+        {
+            _context.Configuration.LazyLoadingEnabled = true;
+
+            return _context.PROFILE_X_FORM.Where(x => x.FlActive == true).ToList();
+        }
+
+        public List<ProfileXForm> GetProfileForm(ProfileXForm profileForm)
+        {
+            _context.Configuration.LazyLoadingEnabled = true;
+            var profileForms = _context.PROFILE_X_FORM.Include(x => x.Profile).Include(x => x.Form).Where(x=> x.FlActive == true).AsQueryable();
+
+            if (profileForm.IdProfile > 0)
+            {
+                profileForms = profileForms.Where(x => x.IdProfile == profileForm.IdProfile);
+            }
+
+            if (profileForm.IdForm > 0)
+            {
+                profileForms = profileForms.Where(x => x.IdForm == profileForm.IdForm);
+            }
+
+            if(profileForm.IdProfileXForm > 0)
+            {
+                profileForms = profileForms.Where(x => x.IdProfileXForm == profileForm.IdProfileXForm);
+            }
+
+            return profileForms.ToList();
+        }
+
+        public int Create(ProfileXForm profileForm)
+        {
+            _context.PROFILE_X_FORM.Add(profileForm);
+            _context.SaveChanges();
+            return profileForm.IdProfileXForm;
+        }
+
+        public void Edit(ProfileXForm profileForm)
+        {
+            var dd = _context.PROFILE_X_FORM.Where(x => x.IdProfileXForm == profileForm.IdProfileXForm).FirstOrDefault();
+            dd.IdProfile = profileForm.IdProfile;
+            dd.IdForm = profileForm.IdForm;
+            dd.FlActive = profileForm.FlActive;
+            dd.DateModified = profileForm.DateModified;
+            dd.UserModified = profileForm.UserModified;
+            dd.FlCreate = profileForm.FlCreate;
+            dd.FlSearch = profileForm.FlSearch;
+            dd.FlUpdate = profileForm.FlUpdate;
+            dd.FlDelete = profileForm.FlDelete;
+            _context.SaveChanges();
+        }
+
+        public ProfileXForm ValidateEdit(ProfileXForm profile)
+        {
+            return _context.PROFILE_X_FORM.Where(x => x.FlActive == profile.FlActive && x.IdProfileXForm != profile.IdProfileXForm && x.IdProfile == profile.IdProfile && x.IdForm == profile.IdForm).AsQueryable().FirstOrDefault();
+        }
+
+        public ProfileXForm ValidateCreate(ProfileXForm profile)
+        {
+            return _context.PROFILE_X_FORM.Where(x => x.FlActive == profile.FlActive && x.IdProfile == profile.IdProfile && x.IdForm == profile.IdForm).AsQueryable().FirstOrDefault();
+        }
+
+        public void Delete(ProfileXForm profileForm)
+        {
+            _context.Entry(profileForm).State = System.Data.Entity.EntityState.Deleted;
+            _context.SaveChanges();
+        }
+
+        public async void DisableByProfile(int id)
+        {
+            await _context.PROFILE_X_FORM.Where(profile => profile.IdProfile == id)
+                         .ForEachAsync(profileXForm => profileXForm.FlActive = false);
+            _context.SaveChanges();
+        }
+    }
+}

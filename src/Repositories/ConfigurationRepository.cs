@@ -1,0 +1,29 @@
+using System.Linq;
+using CORE.Domain.Entities;
+using CORE.Domain.Interfaces.Repositories;
+using CORE.Infrastructure.Repositories;
+
+namespace CORE.Infrastructure.Repositories
+{
+    public class ConfigurationRepository : IConfigurationRepository
+    {
+        private DBCore _context = new DBCore();
+
+        public ConfigurationRepository(DBCore context)
+        {
+        }
+
+        public ConfigurationSystem GetConfiguration() {
+            return _context.CONFIGURATION_SYSTEM.FirstOrDefault();
+        }
+    
+        public void Edit(ConfigurationSystem configuration)
+        {
+            var dd = _context.CONFIGURATION_SYSTEM.Where(x => x.IdConfigurationSystem == configuration.IdConfigurationSystem)
+                                .FirstOrDefault();
+            dd.Name = configuration.Name;
+            dd.ColorSystem = configuration.ColorSystem;
+            _context.SaveChanges();
+        }
+    }
+}
