@@ -6,11 +6,9 @@ namespace CORE.Infrastructure.Migrations
     using System.Data.Entity.Validation;
     using MySql.Data.Entity;
     using CORE.Domain.Entities;
-    using CORE.Domain.Common.Extensions;
     using CORE.Infrastructure.Sends;
     using System.Collections.Generic;
     using CORE.Infrastructure;
-    using CORE.CrossCutting.Enum;
 
     internal sealed class Configuration : DbMigrationsConfiguration<DBCore>
     {

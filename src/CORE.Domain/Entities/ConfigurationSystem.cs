@@ -1,0 +1,12 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace CORE.Domain.Entities
+{
+    public class ConfigurationSystem
+    {
+        [Key]
+        public int IdConfigurationSystem { get; set; }
+        public string Name { get; set; }
+        public string ColorSystem { get; set; }
+    }
+}
