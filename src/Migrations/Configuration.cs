@@ -22,7 +22,12 @@ namespace CORE.Infrastructure.Migrations
         {
             ConfigurationSystemMigrations.AddOrUpdate(context);
             FormMigrations.AddOrUpdate(context);
+            // The seeded profile and user reference each other: the profile is saved first, without foreign key checks.
+            context.Database.Connection.Open();
+            context.Database.ExecuteSqlCommand("SET FOREIGN_KEY_CHECKS = 0");
             ProfileMigrations.AddOrUpdate(context);
+            context.SaveChanges();
+            context.Database.ExecuteSqlCommand("SET FOREIGN_KEY_CHECKS = 1");
             UserMigrations.AddOrUpdate(context);
             ProfileXFormMigrations.AddOrUpdate(context);
 

@@ -9,6 +9,8 @@ namespace CORE.Infrastructure
     [DbConfigurationType(typeof(MySqlEFConfiguration))]
     public class DBCore : DbContext
     {
+        static DBCore() => Database.SetInitializer(new MigrateDatabaseToLatestVersion<DBCore, Migrations.Configuration>());
+
         public DBCore()
             : base("name=core")
         {
