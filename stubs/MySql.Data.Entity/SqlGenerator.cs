@@ -18,8 +18,6 @@ namespace MySql.Data.Entity
             { DbExpressionKind.LessThan, "<" }, { DbExpressionKind.LessThanOrEquals, "<=" },
             { DbExpressionKind.GreaterThan, ">" }, { DbExpressionKind.GreaterThanOrEquals, ">=" },
             { DbExpressionKind.And, "AND" }, { DbExpressionKind.Or, "OR" },
-            { DbExpressionKind.Plus, "+" }, { DbExpressionKind.Minus, "-" },
-            { DbExpressionKind.Multiply, "*" }, { DbExpressionKind.Divide, "/" }, { DbExpressionKind.Modulo, "%" },
         };
 
         // What a variable is written as, where that is not its own quoted name.
@@ -39,25 +37,16 @@ namespace MySql.Data.Entity
             if (tree is DbDeleteCommandTree delete)
                 return "DELETE FROM " + table + " WHERE " + Scalar(delete.Predicate);
 
-            var sets = (modification is DbInsertCommandTree insertTree ? insertTree.SetClauses : ((DbUpdateCommandTree)tree).SetClauses).Cast<DbSetClause>().ToList();
-            string sql, where;
-            DbExpression returning;
-            if (modification is DbInsertCommandTree insert)
-            {
-                sql = "INSERT INTO " + table + " (" + string.Join(", ", sets.Select(s => Quote(((DbPropertyExpression)s.Property).Property.Name)))
-                    + ") VALUES (" + string.Join(", ", sets.Select(s => Scalar(s.Value))) + ")";
-                where = string.Join(" AND ", target.ElementType.KeyMembers.Select(key => table + "." + Quote(key.Name) + " = "
-                    + (sets.FirstOrDefault(s => ((DbPropertyExpression)s.Property).Property.Name == key.Name)?.Value is DbExpression value ? Scalar(value) : "LAST_INSERT_ID()")));
-                returning = insert.Returning;
-            }
-            else
-            {
-                var update = (DbUpdateCommandTree)tree;
-                sql = "UPDATE " + table + " SET " + string.Join(", ", sets.Select(s => Scalar(s.Property) + " = " + Scalar(s.Value))) + " WHERE " + Scalar(update.Predicate);
-                where = Scalar(update.Predicate);
-                returning = update.Returning;
-            }
-            return returning == null ? sql : sql + ";\nSELECT " + Columns(returning) + " FROM " + table + " WHERE " + where;
+            if (tree is DbUpdateCommandTree update)
+                return "UPDATE " + table + " SET " + string.Join(", ", update.SetClauses.Cast<DbSetClause>().Select(s => Scalar(s.Property) + " = " + Scalar(s.Value)))
+                    + " WHERE " + Scalar(update.Predicate);
+
+            // An insert reads back what the store generates (the AUTO_INCREMENT key) from the row it made.
+            var insert = (DbInsertCommandTree)tree;
+            var sets = insert.SetClauses.Cast<DbSetClause>().ToDictionary(s => ((DbPropertyExpression)s.Property).Property.Name, s => s.Value);
+            var sql = "INSERT INTO " + table + " (" + string.Join(", ", sets.Keys.Select(Quote)) + ") VALUES (" + string.Join(", ", sets.Values.Select(Scalar)) + ")";
+            return insert.Returning == null ? sql : sql + ";\nSELECT " + Columns(insert.Returning) + " FROM " + table + " WHERE "
+                + string.Join(" AND ", target.ElementType.KeyMembers.Select(key => table + "." + Quote(key.Name) + " = " + (sets.TryGetValue(key.Name, out var value) ? Scalar(value) : "LAST_INSERT_ID()")));
         }
 
         string Select(DbExpression e)
@@ -74,8 +63,6 @@ namespace MySql.Data.Entity
                     return "SELECT " + Columns(project.Projection) + " FROM " + From(sort.Input.Expression, project.Input.VariableName) + OrderBy(sort.SortOrder);
                 case DbProjectExpression project:
                     return "SELECT " + Columns(project.Projection) + " FROM " + From(project.Input);
-                case DbSortExpression sort:
-                    return "SELECT * FROM " + From(sort.Input) + OrderBy(sort.SortOrder);
                 case DbLimitExpression limit:
                     return (limit.Argument is DbSortExpression sorted
                         ? "SELECT * FROM " + From(sorted.Input) + OrderBy(sorted.SortOrder)
@@ -84,14 +71,12 @@ namespace MySql.Data.Entity
                     return "SELECT " + JoinColumns(e) + " FROM " + From(join.Left)
                         + (e.ExpressionKind == DbExpressionKind.InnerJoin ? " INNER JOIN " : " LEFT OUTER JOIN ")
                         + From(join.Right) + " ON " + Scalar(join.JoinCondition);
-                case DbCrossJoinExpression cross:
-                    return "SELECT " + JoinColumns(e) + " FROM " + string.Join(" CROSS JOIN ", cross.Inputs.Select(From));
                 case DbGroupByExpression group:
                     aliases[group.Input.GroupVariableName] = Quote(group.Input.VariableName);
                     var names = ((RowType)((CollectionType)e.ResultType.EdmType).TypeUsage.EdmType).Properties;
                     var keys = group.Keys.Select(Scalar).ToList();
                     var columns = keys.Select((key, i) => key + " AS " + Quote(names[i].Name)).Concat(group.Aggregates.Cast<DbFunctionAggregate>().Select((a, i) =>
-                        (a.Function.Name == "BigCount" ? "COUNT" : a.Function.Name.ToUpperInvariant()) + "(" + (a.Distinct ? "DISTINCT " : "")
+                        a.Function.Name.ToUpperInvariant() + "(" + (a.Distinct ? "DISTINCT " : "")
                         + Scalar(a.Arguments[0]) + ") AS " + Quote(names[keys.Count + i].Name)));
                     return "SELECT " + string.Join(", ", columns) + " FROM " + From(group.Input.Expression, group.Input.VariableName)
                         + (keys.Count > 0 ? " GROUP BY " + string.Join(", ", keys) : "");
@@ -142,8 +127,8 @@ namespace MySql.Data.Entity
         {
             if (Operators.TryGetValue(e.ExpressionKind, out var op))
             {
-                var operands = e is DbBinaryExpression binary ? new[] { binary.Left, binary.Right } : ((DbArithmeticExpression)e).Arguments;
-                return "(" + Scalar(operands[0]) + " " + op + " " + Scalar(operands[1]) + ")";
+                var binary = (DbBinaryExpression)e;
+                return "(" + Scalar(binary.Left) + " " + op + " " + Scalar(binary.Right) + ")";
             }
             switch (e)
             {
@@ -161,8 +146,6 @@ namespace MySql.Data.Entity
                     return Alias(((DbVariableReferenceExpression)e).VariableName) + "." + Quote(path.Count == 0 ? "X" : string.Join(".", path));
                 case DbNotExpression not:
                     return "(NOT " + Scalar(not.Argument) + ")";
-                case DbArithmeticExpression negate:
-                    return "(-" + Scalar(negate.Arguments[0]) + ")";
                 case DbIsNullExpression isNull:
                     return "(" + Scalar(isNull.Argument) + " IS NULL)";
                 case DbLikeExpression like:
@@ -171,30 +154,10 @@ namespace MySql.Data.Entity
                 case DbCaseExpression @case:
                     return "CASE" + string.Concat(@case.When.Select((when, i) => " WHEN " + Scalar(when) + " THEN " + Scalar(@case.Then[i])))
                         + " ELSE " + Scalar(@case.Else) + " END";
-                case DbCastExpression cast:
-                    return cast.Argument is DbNullExpression ? "NULL" : "CAST(" + Scalar(cast.Argument) + " AS " + CastType(cast.ResultType) + ")";
                 case DbIsEmptyExpression empty:
                     return "(NOT EXISTS (" + Select(empty.Argument) + "))";
-                case DbElementExpression element:
-                    return "(" + Select(element.Argument) + ")";
-                case DbFunctionExpression function:
-                    return function.Function.Name.ToUpperInvariant() + "(" + string.Join(", ", function.Arguments.Select(Scalar)) + ")";
                 default:
                     throw new NotSupportedException("MySql stand-in: " + e.ExpressionKind);
-            }
-        }
-
-        static string CastType(TypeUsage type)
-        {
-            switch (((PrimitiveType)type.EdmType).PrimitiveTypeKind)
-            {
-                case PrimitiveTypeKind.Decimal: return "DECIMAL(65,30)";
-                case PrimitiveTypeKind.DateTime: return "DATETIME(6)";
-                case PrimitiveTypeKind.String: return "CHAR";
-                case PrimitiveTypeKind.Guid: return "CHAR(36)";
-                case PrimitiveTypeKind.Binary: return "BINARY";
-                case PrimitiveTypeKind.Double: return "DOUBLE";
-                default: return "SIGNED";
             }
         }
 
