@@ -11,5 +11,8 @@ namespace CORE.Tests
 
         public static Profile Profile(string name, bool active = true)
             => new Profile { Name = name, FlActive = active, CreateDate = DateTime.Now, CreateUser = 1 };
+
+        public static Funcionario Funcionario(string nome, Guid idCargo = default(Guid), Guid idLoja = default(Guid))
+            => new Funcionario { Nome = nome, Matricula = nome, NrCPF = nome + "-cpf", NrRG = nome + "-rg", Email = nome + "@core.test", DtAdmissao = DateTime.Today.AddDays(-30), SalarioBase = 1500.50m, IdCargo = idCargo, IdLoja = idLoja, FlActive = true, CreateUser = 1 };
     }
 }
