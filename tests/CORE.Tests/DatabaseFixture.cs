@@ -1,5 +1,5 @@
-using System.Configuration;
-using MySql.Data.MySqlClient;
+using System.Data.Entity;
+using MySql.Data.Entity;
 using Xunit;
 
 namespace CORE.Tests
@@ -9,14 +9,8 @@ namespace CORE.Tests
     {
         public DatabaseFixture()
         {
-            var builder = new MySqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["core"].ConnectionString);
-            var database = builder.Database;
-            builder.Database = "";
-            using (var connection = new MySqlConnection(builder.ConnectionString))
-            {
-                connection.Open();
-                new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
-            }
+            DbConfiguration.SetConfiguration(new MySqlEFConfiguration());
+            Database.Delete("name=core");
         }
     }
 
