@@ -25,6 +25,8 @@ namespace MySql.Data.Entity
 
         public static string Quote(string name) => "`" + name.Replace("`", "``") + "`";
 
+        static string Table(EntitySetBase set) => Quote(set.Table ?? set.Name);
+
         public string Generate(DbCommandTree tree)
         {
             if (tree is DbQueryCommandTree query)
@@ -32,7 +34,7 @@ namespace MySql.Data.Entity
 
             var modification = (DbModificationCommandTree)tree;
             var target = ((DbScanExpression)modification.Target.Expression).Target;
-            var table = Quote(target.Table ?? target.Name);
+            var table = Table(target);
             aliases[modification.Target.VariableName] = table;
             if (tree is DbDeleteCommandTree delete)
                 return "DELETE FROM " + table + " WHERE " + Scalar(delete.Predicate);
@@ -54,7 +56,7 @@ namespace MySql.Data.Entity
             switch (e)
             {
                 case DbScanExpression scan:
-                    return "SELECT * FROM " + Quote(scan.Target.Table ?? scan.Target.Name);
+                    return "SELECT * FROM " + Table(scan.Target);
                 case DbFilterExpression filter:
                     return "SELECT * FROM " + From(filter.Input) + " WHERE " + Scalar(filter.Predicate);
                 case DbProjectExpression project when project.Input.Expression is DbSortExpression sort:
@@ -90,7 +92,7 @@ namespace MySql.Data.Entity
         string From(DbExpressionBinding input) => From(input.Expression, input.VariableName);
 
         string From(DbExpression e, string name)
-            => (e is DbScanExpression scan ? Quote(scan.Target.Table ?? scan.Target.Name) : "(" + Select(e) + ")") + " AS " + Quote(name);
+            => (e is DbScanExpression scan ? Table(scan.Target) : "(" + Select(e) + ")") + " AS " + Quote(name);
 
         string OrderBy(IList<DbSortClause> keys)
             => " ORDER BY " + string.Join(", ", keys.Select(k => Scalar(k.Expression) + (k.Ascending ? " ASC" : " DESC")));
