@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using CORE.Domain.Entities;
 using CORE.Infrastructure;
@@ -18,7 +19,9 @@ namespace CORE.Tests
                 Assert.Equal(new[] { "__MigrationHistory", "Cargo", "CONFIGURATIONSYSTEM", "Dependente", "Documento", "Encargo", "FORM", "Funcionario", "Loja", "Ocorrencia", "Profile", "ProfileXForm", "USER" }.OrderBy(t => t), tables.OrderBy(t => t));
                 Assert.Equal(18, context.Database.SqlQuery<int>("SELECT COUNT(*) FROM information_schema.REFERENTIAL_CONSTRAINTS WHERE CONSTRAINT_SCHEMA = DATABASE()").Single());
 
+                new UserRepository(new DBCore()).EditPassword(new User { IdUser = 1, Password = "changed", UserModified = 1, DateModified = DateTime.Now });
                 context.Database.Initialize(true);
+                Assert.Equal("changed", context.USER.Single(u => u.IdUser == 1).Password);
                 Assert.Equal(6, context.FORM.Count());
                 Assert.Equal(6, context.PROFILE_X_FORM.Count(a => a.IdProfile == 1));
             }

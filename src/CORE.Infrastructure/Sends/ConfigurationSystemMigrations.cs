@@ -1,5 +1,6 @@
 using CORE.Domain.Entities;
 using System.Data.Entity.Migrations;
+using System.Linq;
 
 namespace CORE.Infrastructure.Sends
 {
@@ -7,6 +8,7 @@ namespace CORE.Infrastructure.Sends
     {
         public static void AddOrUpdate(DBCore context)
         {
+            if (context.CONFIGURATION_SYSTEM.Any()) return;
             context.CONFIGURATION_SYSTEM.AddOrUpdate(new ConfigurationSystem[]
             {
                 new ConfigurationSystem

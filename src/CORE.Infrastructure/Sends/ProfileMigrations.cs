@@ -1,6 +1,7 @@
 using CORE.Domain.Entities;
 using System;
 using System.Data.Entity.Migrations;
+using System.Linq;
 
 namespace CORE.Infrastructure.Sends
 {
@@ -8,6 +9,7 @@ namespace CORE.Infrastructure.Sends
     {
         public static void AddOrUpdate(DBCore context)
         {
+            if (context.PROFILE.Any()) return;
             context.PROFILE.AddOrUpdate(new Profile[]
             {
                 new Profile

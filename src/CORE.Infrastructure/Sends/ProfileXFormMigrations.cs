@@ -1,6 +1,7 @@
 using CORE.Domain.Entities;
 using System;
 using System.Data.Entity.Migrations;
+using System.Linq;
 
 namespace CORE.Infrastructure.Sends
 {
@@ -8,6 +9,7 @@ namespace CORE.Infrastructure.Sends
     {
         public static void AddOrUpdate(DBCore context)
         {
+            if (context.PROFILE_X_FORM.Any()) return;
             context.PROFILE_X_FORM.AddOrUpdate(new ProfileXForm[]
             {
                 new ProfileXForm

@@ -1,6 +1,7 @@
 using CORE.Domain.Entities;
 using System;
 using System.Data.Entity.Migrations;
+using System.Linq;
 
 namespace CORE.Infrastructure.Sends
 {
@@ -8,6 +9,7 @@ namespace CORE.Infrastructure.Sends
     {
         public static void AddOrUpdate(DBCore context)
         {
+            if (context.USER.Any()) return;
             context.USER.AddOrUpdate(new User[]
             {
                 new User
