@@ -125,7 +125,7 @@ namespace CORE.Tests
             accesses.Delete(access);
             Assert.Null(Accesses().GetProfileFormById(id));
 
-            Accesses().DisableByProfile(profile);
+            Accesses().DisableByProfile(profile).Wait();
             Assert.Empty(Accesses().GetProfileForm(new ProfileXForm { IdProfile = profile }));
             Assert.Equal(6, Accesses().GetProfileForm(new ProfileXForm { IdProfile = 1 }).Count);
         }

@@ -3,6 +3,7 @@ using System.Linq;
 using CORE.Domain.Entities;
 using CORE.Domain.Interfaces.Repositories;
 using System.Data.Entity;
+using System.Threading.Tasks;
 
 namespace CORE.Infrastructure.Repositories
 {
@@ -86,7 +87,7 @@ namespace CORE.Infrastructure.Repositories
             _context.SaveChanges();
         }
 
-        public async void DisableByProfile(int id)
+        public async Task DisableByProfile(int id)
         {
             await _context.PROFILE_X_FORM.Where(profile => profile.IdProfile == id)
                          .ForEachAsync(profileXForm => profileXForm.FlActive = false);

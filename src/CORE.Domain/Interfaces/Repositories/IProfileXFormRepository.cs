@@ -1,5 +1,6 @@
 using CORE.Domain.Entities;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace CORE.Domain.Interfaces.Repositories
 {
@@ -13,6 +14,6 @@ namespace CORE.Domain.Interfaces.Repositories
         ProfileXForm ValidateCreate(ProfileXForm profile);
         ProfileXForm ValidateEdit(ProfileXForm profile);
         void Delete(ProfileXForm profileForm);
-        void DisableByProfile(int id);
+        Task DisableByProfile(int id);
     }
 }
