@@ -12,10 +12,11 @@ namespace CORE.Infrastructure.Repositories
 
     public class CargoRepository : ICargoRepository
     {
-        private DBCore _context = new DBCore();
+        private DBCore _context;
 
         public CargoRepository(DBCore context)
         {
+            _context = context;
         }
 
         public Cargo GetById(Guid idCargo)

@@ -7,10 +7,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class ConfigurationRepository : IConfigurationRepository
     {
-        private DBCore _context = new DBCore();
+        private DBCore _context;
 
         public ConfigurationRepository(DBCore context)
         {
+            _context = context;
         }
 
         public ConfigurationSystem GetConfiguration() {

@@ -12,10 +12,11 @@ namespace CORE.Infrastructure.Repositories
 
     public class DocumentoRepository : IDocumentoRepository
     {
-        private DBCore _context = new DBCore();
+        private DBCore _context;
 
         public DocumentoRepository(DBCore context)
         {
+            _context = context;
         }
 
         public Documento GetById(int idDocumento)

@@ -10,10 +10,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class FuncionarioRepository : IFuncionarioRepository
     {
-        private DBCore _context = new DBCore();
+        private DBCore _context;
 
         public FuncionarioRepository(DBCore context)
         {
+            _context = context;
         }
 
         public Funcionario GetById(Guid idFuncionario)

@@ -12,10 +12,11 @@ namespace CORE.Infrastructure.Repositories
 
     public class LojaRepository : ILojaRepository
     {
-        private DBCore _context = new DBCore();
+        private DBCore _context;
 
         public LojaRepository(DBCore context)
         {
+            _context = context;
         }
 
         public Loja GetById(Guid idLoja)

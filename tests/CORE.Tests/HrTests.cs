@@ -23,8 +23,9 @@ namespace CORE.Tests
             Assert.Contains(Stores().Get(), l => l.IdLoja == id);
             Assert.Equal(id, Stores().Get(new Loja { Nome = "Centro", CNPJ = "11.111", Descricao = "Matr", FlActive = true }).Single().IdLoja);
 
-            var stores = Stores();
-            var store = stores.GetById(id);
+            var context = new DBCore();
+            var stores = new LojaRepository(context);
+            var store = new LojaRepository(context).GetById(id);
             store.Nome = "Loja Norte";
             stores.Edit(store);
             Assert.Equal("Loja Norte", Stores().GetById(id).Nome);
@@ -44,8 +45,9 @@ namespace CORE.Tests
             Assert.Contains(Positions().Get(), c => c.IdCargo == id);
             Assert.Equal(id, Positions().Get(new Cargo { Nome = "Reposit", FlActive = true }).Single().IdCargo);
 
-            var positions = Positions();
-            var position = positions.GetById(id);
+            var context = new DBCore();
+            var positions = new CargoRepository(context);
+            var position = new CargoRepository(context).GetById(id);
             position.IdTempoExperienciar = 45;
             positions.Edit(position);
             Assert.Equal(45, Positions().GetById(id).IdTempoExperienciar);
@@ -159,12 +161,13 @@ namespace CORE.Tests
         [Fact]
         public void DocumentsAreCreatedListedFilteredEditedAndDeleted()
         {
-            var documents = new DocumentoRepository(new DBCore());
+            var context = new DBCore();
+            var documents = new DocumentoRepository(context);
             var id = documents.Create(new Documento { IdFuncionario = Employees().Create(Make.Funcionario("eva")), Nome = "CTPS", Caminho = "/docs/ctps.pdf", FlActive = true });
             Assert.Contains(new DocumentoRepository(new DBCore()).Get(), d => d.IdDocumento == id);
             Assert.Equal(id, new DocumentoRepository(new DBCore()).Get(new Documento { IdDocumento = id, Nome = "CTP", FlActive = true }).Single().IdDocumento);
 
-            var document = documents.GetById(id);
+            var document = new DocumentoRepository(context).GetById(id);
             document.Caminho = "/docs/ctps-2.pdf";
             documents.Edit(document);
             Assert.Equal("/docs/ctps-2.pdf", new DocumentoRepository(new DBCore()).GetById(id).Caminho);

@@ -9,8 +9,8 @@ namespace CORE.Infrastructure.Repositories
 {
     public class DependenteRepository : IDependenteRepository
     {
-        private DBCore _context = new DBCore();
-        public DependenteRepository(DBCore context) { }
+        private DBCore _context;
+        public DependenteRepository(DBCore context) { _context = context; }
 
         public Dependente GetById(Guid idDependente)
         {

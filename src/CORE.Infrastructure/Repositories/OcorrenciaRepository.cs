@@ -9,8 +9,8 @@ namespace CORE.Infrastructure.Repositories
 {
     public class OcorrenciaRepository : IOcorrenciaRepository
     {
-        private DBCore _context = new DBCore();
-        public OcorrenciaRepository(DBCore context) { }
+        private DBCore _context;
+        public OcorrenciaRepository(DBCore context) { _context = context; }
 
         public Ocorrencia GetById(int idOcorrencia)
         {

@@ -8,10 +8,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class ProfileRepository : IProfileRepository
     {
-        DBCore _context = new DBCore();
+        DBCore _context;
 
         public ProfileRepository(DBCore context)
         {
+            _context = context;
         }
 
 

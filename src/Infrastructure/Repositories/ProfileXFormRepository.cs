@@ -9,10 +9,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class ProfileXFormRepository : IProfileXFormRepository
     {
-        DBCore _context = new DBCore();
+        DBCore _context;
 
         public ProfileXFormRepository(DBCore context)
         {
+            _context = context;
         }
         public ProfileXForm GetProfileFormById(int idProfileForm)
         {

@@ -11,10 +11,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class UserRepository : IUserRepository
     {
-        DBCore _context = new DBCore();
+        DBCore _context;
 
         public UserRepository(DBCore context)
         {
+            _context = context;
         }
 
         public User SignIn(User user)

@@ -8,11 +8,11 @@ namespace CORE.Infrastructure.Repositories
 {
     public class EncargoRepository: IEncargoRepository
 	{
-		private DBCore _context = new DBCore();
+		private DBCore _context;
 
 		public EncargoRepository(DBCore context)
 		{
-			
+			_context = context;
 		}
 
 		public Encargo GetById(Guid idEncargo)
