@@ -50,13 +50,13 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Cargo Cargo)
         {
-            var dd = _context.Cargo.Where(x => x.IdCargo == Cargo.IdCargo)
+            var entity = _context.Cargo.Where(x => x.IdCargo == Cargo.IdCargo)
                                 .FirstOrDefault();
-            dd.FlActive = Cargo.FlActive;
-            dd.Nome = Cargo.Nome;
-            dd.IdTempoExperienciar = Cargo.IdTempoExperienciar;
-            dd.UserModified = Cargo.UserModified;
-            dd.DateModified = Cargo.DateModified;
+            entity.FlActive = Cargo.FlActive;
+            entity.Nome = Cargo.Nome;
+            entity.IdTempoExperienciar = Cargo.IdTempoExperienciar;
+            entity.UserModified = Cargo.UserModified;
+            entity.DateModified = Cargo.DateModified;
             _context.SaveChanges();
 
         }

@@ -20,10 +20,10 @@ namespace CORE.Infrastructure.Repositories
     
         public void Edit(ConfigurationSystem configuration)
         {
-            var dd = _context.CONFIGURATION_SYSTEM.Where(x => x.IdConfigurationSystem == configuration.IdConfigurationSystem)
+            var entity = _context.CONFIGURATION_SYSTEM.Where(x => x.IdConfigurationSystem == configuration.IdConfigurationSystem)
                                 .FirstOrDefault();
-            dd.Name = configuration.Name;
-            dd.ColorSystem = configuration.ColorSystem;
+            entity.Name = configuration.Name;
+            entity.ColorSystem = configuration.ColorSystem;
             _context.SaveChanges();
         }
     }

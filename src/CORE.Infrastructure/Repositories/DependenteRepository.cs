@@ -41,14 +41,14 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Dependente Dependente)
         {
-            var dd = _context.Dependente.FirstOrDefault(x => x.IdDependente == Dependente.IdDependente);
-            dd.FlActive = Dependente.FlActive;
-            dd.Nome = Dependente.Nome;
-            dd.NrCPF = Dependente.NrCPF;
-            dd.DtNascimento = Dependente.DtNascimento;
-            dd.Parentesco = Dependente.Parentesco;
-            dd.UserModified = Dependente.UserModified;
-            dd.DateModified = Dependente.DateModified;
+            var entity = _context.Dependente.FirstOrDefault(x => x.IdDependente == Dependente.IdDependente);
+            entity.FlActive = Dependente.FlActive;
+            entity.Nome = Dependente.Nome;
+            entity.NrCPF = Dependente.NrCPF;
+            entity.DtNascimento = Dependente.DtNascimento;
+            entity.Parentesco = Dependente.Parentesco;
+            entity.UserModified = Dependente.UserModified;
+            entity.DateModified = Dependente.DateModified;
             _context.SaveChanges();
         }
         

@@ -55,14 +55,14 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Documento Documento)
         {
-            var dd = _context.Documento.Where(x => x.IdDocumento == Documento.IdDocumento)
+            var entity = _context.Documento.Where(x => x.IdDocumento == Documento.IdDocumento)
                                 .FirstOrDefault();
-            dd.FlActive = Documento.FlActive;
-            dd.Nome = Documento.Nome;
-            dd.Caminho = Documento.Caminho;
-            dd.IdFuncionario = Documento.IdFuncionario;
-            dd.UserModified = Documento.UserModified;
-            dd.DateModified = Documento.DateModified;
+            entity.FlActive = Documento.FlActive;
+            entity.Nome = Documento.Nome;
+            entity.Caminho = Documento.Caminho;
+            entity.IdFuncionario = Documento.IdFuncionario;
+            entity.UserModified = Documento.UserModified;
+            entity.DateModified = Documento.DateModified;
             _context.SaveChanges();
 
         }

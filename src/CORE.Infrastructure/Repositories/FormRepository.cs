@@ -66,14 +66,14 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Form form)
         {
-            var dd = _context.FORM.Where(x => x.IdForm == form.IdForm)
+            var entity = _context.FORM.Where(x => x.IdForm == form.IdForm)
                                 .FirstOrDefault();
-            dd.FlActive = form.FlActive;
-            dd.Descricao = form.Descricao;
-            dd.Name = form.Name;
-            dd.Icon = form.Icon;
-            dd.UserModified = form.UserModified;
-            dd.DateModified = form.DateModified;
+            entity.FlActive = form.FlActive;
+            entity.Descricao = form.Descricao;
+            entity.Name = form.Name;
+            entity.Icon = form.Icon;
+            entity.UserModified = form.UserModified;
+            entity.DateModified = form.DateModified;
             _context.SaveChanges();
 
         }

@@ -60,14 +60,14 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Loja Loja)
         {
-            var dd = _context.Loja.Where(x => x.IdLoja == Loja.IdLoja)
+            var entity = _context.Loja.Where(x => x.IdLoja == Loja.IdLoja)
                                 .FirstOrDefault();
-            dd.FlActive = Loja.FlActive;
-            dd.Descricao = Loja.Descricao;
-            dd.Nome = Loja.Nome;
-            dd.CNPJ = Loja.CNPJ;
-            dd.UserModified = Loja.UserModified;
-            dd.DateModified = Loja.DateModified;
+            entity.FlActive = Loja.FlActive;
+            entity.Descricao = Loja.Descricao;
+            entity.Nome = Loja.Nome;
+            entity.CNPJ = Loja.CNPJ;
+            entity.UserModified = Loja.UserModified;
+            entity.DateModified = Loja.DateModified;
             _context.SaveChanges();
 
         }

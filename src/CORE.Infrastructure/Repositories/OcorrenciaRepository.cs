@@ -45,14 +45,14 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Ocorrencia Ocorrencia)
         {
-            var dd = _context.Ocorrencia.FirstOrDefault(x => x.IdOcorrencia == Ocorrencia.IdOcorrencia);
-            dd.FlActive = Ocorrencia.FlActive;
-            dd.Nome = Ocorrencia.Nome;
-            dd.Descricao = Ocorrencia.Descricao;
-            dd.DtOcorrencia = Ocorrencia.DtOcorrencia;
-            dd.IdFuncionario = Ocorrencia.IdFuncionario;
-            dd.UserModified = Ocorrencia.UserModified;
-            dd.DateModified = Ocorrencia.DateModified;
+            var entity = _context.Ocorrencia.FirstOrDefault(x => x.IdOcorrencia == Ocorrencia.IdOcorrencia);
+            entity.FlActive = Ocorrencia.FlActive;
+            entity.Nome = Ocorrencia.Nome;
+            entity.Descricao = Ocorrencia.Descricao;
+            entity.DtOcorrencia = Ocorrencia.DtOcorrencia;
+            entity.IdFuncionario = Ocorrencia.IdFuncionario;
+            entity.UserModified = Ocorrencia.UserModified;
+            entity.DateModified = Ocorrencia.DateModified;
             _context.SaveChanges();
         }
         

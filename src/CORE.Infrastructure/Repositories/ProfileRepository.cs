@@ -59,11 +59,11 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(Profile profile)
         {
-            var dd = _context.PROFILE.FirstOrDefault(x => x.IdProfile == profile.IdProfile);
-            dd.FlActive = profile.FlActive;
-            dd.Name = profile.Name;
-            dd.DateModified = profile.DateModified;
-            dd.UserModified = profile.UserModified;
+            var entity = _context.PROFILE.FirstOrDefault(x => x.IdProfile == profile.IdProfile);
+            entity.FlActive = profile.FlActive;
+            entity.Name = profile.Name;
+            entity.DateModified = profile.DateModified;
+            entity.UserModified = profile.UserModified;
             _context.SaveChanges();
         }
 

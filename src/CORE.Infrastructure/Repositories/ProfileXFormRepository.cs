@@ -59,16 +59,16 @@ namespace CORE.Infrastructure.Repositories
 
         public void Edit(ProfileXForm profileForm)
         {
-            var dd = _context.PROFILE_X_FORM.Where(x => x.IdProfileXForm == profileForm.IdProfileXForm).FirstOrDefault();
-            dd.IdProfile = profileForm.IdProfile;
-            dd.IdForm = profileForm.IdForm;
-            dd.FlActive = profileForm.FlActive;
-            dd.DateModified = profileForm.DateModified;
-            dd.UserModified = profileForm.UserModified;
-            dd.FlCreate = profileForm.FlCreate;
-            dd.FlSearch = profileForm.FlSearch;
-            dd.FlUpdate = profileForm.FlUpdate;
-            dd.FlDelete = profileForm.FlDelete;
+            var entity = _context.PROFILE_X_FORM.Where(x => x.IdProfileXForm == profileForm.IdProfileXForm).FirstOrDefault();
+            entity.IdProfile = profileForm.IdProfile;
+            entity.IdForm = profileForm.IdForm;
+            entity.FlActive = profileForm.FlActive;
+            entity.DateModified = profileForm.DateModified;
+            entity.UserModified = profileForm.UserModified;
+            entity.FlCreate = profileForm.FlCreate;
+            entity.FlSearch = profileForm.FlSearch;
+            entity.FlUpdate = profileForm.FlUpdate;
+            entity.FlDelete = profileForm.FlDelete;
             _context.SaveChanges();
         }
 
