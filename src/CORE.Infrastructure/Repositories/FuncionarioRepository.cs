@@ -32,23 +32,23 @@ namespace CORE.Infrastructure.Repositories
             }
             catch (System.Data.Entity.Validation.DbEntityValidationException ex)
             {
-                var newException = new List<string>();
+                var errorMessages = new List<string>();
 
                 foreach (var eve in ex.EntityValidationErrors)
                 {
-                    newException.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
+                    errorMessages.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
                             DateTime.Now,
                             eve.Entry.Entity.GetType().Name, eve.Entry.State));
 
                     foreach (var ve in eve.ValidationErrors)
                     {
-                        newException.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
+                        errorMessages.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
                             ve.PropertyName,
                             ve.ErrorMessage));
                     }
                 }
 
-                throw new Exception(String.Join(",", newException.ToArray()));
+                throw new Exception(String.Join(",", errorMessages.ToArray()));
 
             }
         }
@@ -91,23 +91,23 @@ namespace CORE.Infrastructure.Repositories
             }
             catch (System.Data.Entity.Validation.DbEntityValidationException ex)
             {
-                var newException = new List<string>();
+                var errorMessages = new List<string>();
 
                 foreach (var eve in ex.EntityValidationErrors)
                 {
-                    newException.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
+                    errorMessages.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
                             DateTime.Now,
                             eve.Entry.Entity.GetType().Name, eve.Entry.State));
 
                     foreach (var ve in eve.ValidationErrors)
                     {
-                        newException.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
+                        errorMessages.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
                             ve.PropertyName,
                             ve.ErrorMessage));
                     }
                 }
 
-                throw new Exception(String.Join(",", newException.ToArray()));
+                throw new Exception(String.Join(",", errorMessages.ToArray()));
             }
         }
 
@@ -181,23 +181,23 @@ namespace CORE.Infrastructure.Repositories
             }
             catch (System.Data.Entity.Validation.DbEntityValidationException ex)
             {
-                var newException = new List<string>();
+                var errorMessages = new List<string>();
 
                 foreach (var eve in ex.EntityValidationErrors)
                 {
-                    newException.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
+                    errorMessages.Add(string.Format("{0}: Entity of type \"{1}\" in state \"{2}\" has the following validation errors:",
                             DateTime.Now,
                             eve.Entry.Entity.GetType().Name, eve.Entry.State));
 
                     foreach (var ve in eve.ValidationErrors)
                     {
-                        newException.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
+                        errorMessages.Add(string.Format("- Property: \"{0}\", Error: \"{1}\"",
                             ve.PropertyName,
                             ve.ErrorMessage));
                     }
                 }
 
-                throw new Exception(String.Join(",", newException.ToArray()));
+                throw new Exception(String.Join(",", errorMessages.ToArray()));
             }
         }
 
