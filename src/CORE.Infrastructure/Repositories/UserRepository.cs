@@ -20,19 +20,17 @@ namespace CORE.Infrastructure.Repositories
 
         public User SignIn(User user)
         {
+            _context.Configuration.LazyLoadingEnabled = true;
+
+            User signedIn = _context.USER.Include(x => x.Profile).Include(x => x.Profile.ProfileXForm)
+                .FirstOrDefault(x => x.Login == user.Login && x.FlActive == true && x.Profile.FlActive == true);
+
+            if (signedIn != null && signedIn.Profile != null && signedIn.Profile.IdProfile == 0)
             {
-                _context.Configuration.LazyLoadingEnabled = true;
-
-                User users = _context.USER.Include(x => x.Profile).Include(x => x.Profile.ProfileXForm)
-                    .FirstOrDefault(x => x.Login == user.Login && x.FlActive == true && x.Profile.FlActive == true);
-
-                if (users != null && users.Profile != null && users.Profile.IdProfile == 0)
-                {
-                    users.Profile = _context.PROFILE.Include("ProfileXForm.Form").FirstOrDefault(x => x.IdProfile == users.IdProfile);
-                }
-
-                return users;
+                signedIn.Profile = _context.PROFILE.Include("ProfileXForm.Form").FirstOrDefault(x => x.IdProfile == signedIn.IdProfile);
             }
+
+            return signedIn;
         }
 
         public User GetById(int idUser)
