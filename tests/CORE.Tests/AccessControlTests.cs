@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using CORE.Domain.Entities;
 using CORE.Infrastructure;
 using CORE.Infrastructure.Repositories;
@@ -105,7 +106,7 @@ namespace CORE.Tests
         }
 
         [Fact]
-        public void AccessesAreCreatedFoundEditedDeletedAndDisabledByProfile()
+        public async Task AccessesAreCreatedFoundEditedDeletedAndDisabledByProfile()
         {
             var profile = Profiles().Create(Make.Profile("Vendedor"));
             var id = Accesses().Create(Access(profile, 1));
@@ -125,7 +126,7 @@ namespace CORE.Tests
             accesses.Delete(access);
             Assert.Null(Accesses().GetProfileFormById(id));
 
-            Accesses().DisableByProfile(profile).Wait();
+            await Accesses().DisableByProfile(profile);
             Assert.Empty(Accesses().GetProfileForm(new ProfileXForm { IdProfile = profile }));
             Assert.Equal(6, Accesses().GetProfileForm(new ProfileXForm { IdProfile = 1 }).Count);
         }
